@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The car's steering, switched off and on with driving.
+/// </summary>
+public class Rotation : MonoBehaviour {
+}
