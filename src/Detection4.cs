@@ -99,7 +99,7 @@ public class Detection4 : MonoBehaviour {
 				// is not dropped into or above the ground.
 				transform.position = new Vector3(parkingRef0.transform.position.x,transform.position.y,parkingRef0.transform.position.z);
 				transform.rotation = parkingRef0.transform.rotation;
-				_parked = true ;
+				__parked = true ;
 				parking0.SetActive(true);
 				parking1.SetActive(true);
 				StartCoroutine("Delay0",3);
