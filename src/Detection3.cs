@@ -458,10 +458,11 @@ IEnumerator   message (){
 		particles.SetActive(true);
 	}
 	/// <summary>
-	/// The catch counter goes up only after the 2 s message. Levels 5 to 7 show the success dialog
-	/// only once count reaches the number of targets; other levels show it on the first arrival.
+	/// The catch counter goes up first. Levels 5 to 7 show the success message and, 2 s later, the
+	/// success dialog only once count reaches the number of targets; other levels on the first arrival.
 	/// </summary>
 	IEnumerator ANIMATION(){
+		count ++;
 
 		if (Application.loadedLevel == 5||Application.loadedLevel == 6)
 				{
@@ -486,7 +487,6 @@ IEnumerator   message (){
 
 			
 			yield return new WaitForSeconds (2);
-			count ++;
 			success_message.SetActive(false);	
 					
 				earning.SetActive (true);
