@@ -18,8 +18,8 @@ public class Detection4 : MonoBehaviour {
 	public GameObject rod1;
 	public GameObject rod2;
 	private bool parked;
-	private bool _parked;
-	private bool __parked;
+	private bool parked1;
+	private bool parked0;
 	private Camera cam;
 	public int lifeCount;
 	private AudioClip crash;
@@ -93,23 +93,23 @@ public class Detection4 : MonoBehaviour {
 
 	void OnTriggerEnter ( Collider col ){
 		Debug.Log (col.collider.name);
-			if (col.collider.name == "Parking0" && !__parked) {
+			if (col.collider.name == "Parking0" && !parked0) {
 			rigidbody.isKinematic=true;
 				// Only x and z come from the bay reference; the vehicle keeps its own height so it
 				// is not dropped into or above the ground.
 				transform.position = new Vector3(parkingRef0.transform.position.x,transform.position.y,parkingRef0.transform.position.z);
 				transform.rotation = parkingRef0.transform.rotation;
-				__parked = true ;
+				parked0 = true ;
 				parking0.SetActive(true);
 				parking1.SetActive(true);
 				StartCoroutine("Delay0",3);
 		}
 
-		if (col.collider.name == "Parking1" && !_parked) {
+		if (col.collider.name == "Parking1" && !parked1) {
 			rigidbody.isKinematic=true;
 			transform.position = new Vector3(parkingRef1.transform.position.x,transform.position.y,parkingRef1.transform.position.z);
 			transform.rotation = parkingRef1.transform.rotation;
-			_parked = true ;
+			parked1 = true ;
 			parking1.SetActive(true);
 			parking.SetActive(true);
 			StartCoroutine("Delay1",3);
