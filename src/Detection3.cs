@@ -24,7 +24,7 @@ public bool stop;
 public bool resume;
 private bool again;
 private int id;
-	private int i;
+	private int refills;
 public GameObject arrow;
 public AudioClip crash;
 public GameObject car_park;
@@ -178,7 +178,7 @@ if (resume == true) {
 			}
 			}
 
-	// Refill after a later pickup. i counts refills, and each refill removes the next fuel object
+	// Refill after a later pickup. refills counts them, and each one removes the next fuel object
 	// by tag.
 	if(again == true){
 		health_bar.transform.localScale = new Vector3 (health_bar.transform.localScale.x + 0.038f, health_bar.transform.localScale.y, health_bar.transform.localScale.z);
@@ -189,22 +189,22 @@ if (resume == true) {
 			again = false;
 			
 			health_bar.transform.localScale = new Vector3 (1.68f, health_bar.transform.localScale.y, health_bar.transform.localScale.z);
-					i += 1;
-					Debug.Log("value of i ="+i);
+					refills += 1;
+					Debug.Log("value of refills ="+refills);
 
 					// Refills needed before the destination and arrow appear: 4 on level 7, 3 on
 					// levels 5 and 6, 2 on level 4, 1 on level 3.
 					if(Application.loadedLevel == 7){
-					if (i == 1){
+					if (refills == 1){
 						GameObject.FindWithTag("fuel2").SetActive(false);
 					}
-					if(i == 2){
+					if(refills == 2){
 							GameObject.FindWithTag("fuel3").SetActive(false);
 					}
-					if(i ==3){
+					if(refills ==3){
 							GameObject.FindWithTag("fuel4").SetActive(false);
 					}
-					if(i == 4){
+					if(refills == 4){
 							destination.SetActive(true);
 						GameObject.FindWithTag("fuel5").SetActive(false);
 							message2.SetActive(true);
@@ -215,13 +215,13 @@ if (resume == true) {
 					if (Application.loadedLevel == 5||Application.loadedLevel == 6){
 
 
-					if (i == 1){
+					if (refills == 1){
 						GameObject.FindWithTag("fuel2").SetActive(false);
 					}
-					if(i == 2){
+					if(refills == 2){
 						GameObject.FindWithTag("fuel3").SetActive(false);
 					}
-					if(i == 3){
+					if(refills == 3){
 						destination.SetActive(true);
 						GameObject.FindWithTag("fuel4").SetActive(false);
 					message2.SetActive(true);
@@ -230,10 +230,10 @@ if (resume == true) {
 					}
 					}
 					if(Application.loadedLevel == 4){
-					if (i == 1){
+					if (refills == 1){
 						GameObject.FindWithTag("fuel2").SetActive(false);
 					}
-					if(i == 2){
+					if(refills == 2){
 						destination.SetActive(true);
 						GameObject.FindWithTag("fuel3").SetActive(false);
 					message2.SetActive(true);
