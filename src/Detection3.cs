@@ -57,7 +57,7 @@ cam = GameObject.FindWithTag ("MainCamera").GetComponent<Camera>();
 id  = PlayerPrefs.GetInt ("truckNo");
 }
 private bool startcheck;
-private bool carcooliderscheck;
+private bool carCollidersCheck;
 private GameObject[] Carbodies;
 private int count = 0;
 // Update is called once per frame
@@ -395,7 +395,7 @@ public void  OnTriggerEnter ( Collider col   ){
 /// the car.
 /// </summary>
 public void wing_open(){
-	carcooliderscheck = !carcooliderscheck;
+	carCollidersCheck = !carCollidersCheck;
 	Carbodies = GameObject.FindGameObjectsWithTag("CriminalCar");
 	foreach (GameObject childObject in Carbodies) {
 		childObject.GetComponent<BoxCollider>().isTrigger=true;
